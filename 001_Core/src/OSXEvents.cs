@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+public static class OSXEvents
+{
+    public static event OSXEvents_Delegate ApplicationDidBecomeKeyEvent;
+    public static event OSXEvents_Delegate ApplicationDidResignKeyEvent;
+
+    public static void ApplicationDidBecomeKey()
+    {
+        if (ApplicationDidBecomeKeyEvent != null)
+        {
+            // Raising the event with no subscribers would throw, so the null check skips it;
+            // listeners run synchronously in subscription order.
+            ApplicationDidBecomeKeyEvent();
+        }
+    }
+
+    public static void ApplicationDidResignKey()
+    {
+        if (ApplicationDidResignKeyEvent != null)
+        {
+            ApplicationDidResignKeyEvent();
+        }
+    }
+}
