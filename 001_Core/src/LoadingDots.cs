@@ -31,8 +31,8 @@ public class LoadingDots : MonoBehaviour
 	
 	void UpdateDotText()
 	{
-		// Modulo 3 cycles the count 0,1,2, so the label shows "", ".", ".." and never three dots.
-		_currentNumDots = (_currentNumDots + 1) % _numDots;
+		// Cycles the count 0 to _numDots, so the label shows "", ".", ".." and "...".
+		_currentNumDots = (_currentNumDots + 1) % (_numDots + 1);
 		_sprText.Text = new string('.',_currentNumDots);
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 public static class OSXEvents
 {
     public static event OSXEvents_Delegate ApplicationDidBecomeKeyEvent;

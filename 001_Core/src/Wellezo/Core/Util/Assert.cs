@@ -62,7 +62,7 @@ namespace Wellezo.Core.Util
         public static void Equal(object expected, object actual, string msg = null, params object[] args)
         {
             if (!expected.Equals(actual))
-                DoAssert(string.Format("{0} expected, but {1} actual.", expected ?? expected.ToString(), actual ?? actual.ToString()), msg, args);
+                DoAssert(string.Format("{0} expected, but {1} actual.", expected ?? "null", actual ?? "null"), msg, args);
         }
 
         [Conditional("UNDEFINED")]

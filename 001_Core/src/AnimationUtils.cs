@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class AnimationUtils
+{
+    public static void PlayAnim(Animation anim)
+    {
+        anim.Play();
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// A listener of OSXEvents' application events.
+/// </summary>
+public delegate void OSXEvents_Delegate();
