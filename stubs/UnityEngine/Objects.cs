@@ -23,6 +23,9 @@ namespace UnityEngine
 
 		public HideFlags hideFlags { get; set; }
 
+		/// <summary>
+		/// Destroys at once here; the engine waits for the end of the frame.
+		/// </summary>
 		public static void Destroy(Object obj)
 		{
 			DestroyImmediate(obj);
