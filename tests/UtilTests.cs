@@ -83,7 +83,6 @@ public class UtilTests
 		Engine.RunFrame(0.25f);
 		Assert.Equal(new[] { "plain" }, fired);
 		Engine.RunFrame(0.5f);
-		Engine.RunFrame(0.5f);
 		Assert.Equal(new[] { "plain", "restarted" }, fired);
 		dispatcher.Dispose();
 	}

@@ -56,18 +56,19 @@ namespace UnityEngine
 					behaviour.Call("Start");
 				}
 			}
-			foreach (var behaviour in Behaviours().Where(b => b.started))
-			{
-				if (behaviour.Runs)
-					behaviour.Call("Update");
-			}
+			CallStarted("Update");
 			ResumeCoroutines(false);
+			CallStarted("LateUpdate");
+			ResumeCoroutines(true);
+		}
+
+		static void CallStarted(string methodName)
+		{
 			foreach (var behaviour in Behaviours().Where(b => b.started))
 			{
 				if (behaviour.Runs)
-					behaviour.Call("LateUpdate");
+					behaviour.Call(methodName);
 			}
-			ResumeCoroutines(true);
 		}
 
 		static List<MonoBehaviour> Behaviours()
