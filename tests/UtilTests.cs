@@ -92,13 +92,16 @@ public class UtilTests
 	{
 		var dispatcher = new UnityThreadDispatcher();
 		var heartBeat = dispatcher.GenerateHeartBeat();
-		int beats = 0;
+		var otherThreadsBeat = dispatcher.GenerateHeartBeat();
+		int beats = 0, otherThreadsBeats = 0;
 		heartBeat.HeartBeat += () => beats++;
+		otherThreadsBeat.HeartBeat += () => otherThreadsBeats++;
 		Engine.RunFrame(0.1f);
 		Engine.RunFrame(0.1f);
 		heartBeat.Dispose();
+		BehaviourTests.OnOtherThread(otherThreadsBeat.Dispose);
 		Engine.RunFrame(0.1f);
-		Assert.Equal(2, beats);
+		Assert.Equal((2, 2), (beats, otherThreadsBeats));
 		dispatcher.Dispose();
 	}
 

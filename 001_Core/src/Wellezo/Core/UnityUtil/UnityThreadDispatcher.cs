@@ -162,9 +162,12 @@ namespace Wellezo.Core.UnityUtil
 		
 		public void Dispose()
 		{
+			// From another thread the stop runs next frame, after the field below is cleared, so
+			// it stops the coroutine kept here.
+			var stopping = coroutine;
 			script.Invoke(() => 
 			{
-				script.StopCoroutine(coroutine);
+				script.StopCoroutine(stopping);
 			});
 			
 			coroutine = null;
