@@ -89,8 +89,10 @@ namespace Wellezo.Core.UnityUtil
         private void OnDestroy()
         {
         	// Clearing the static lets the next Instance access build a fresh bridge. Callbacks
-        	// registered on the destroyed one are lost with it.
-        	instance = null;
+        	// registered on the destroyed one are lost with it. A destroyed duplicate leaves the
+        	// first bridge in place.
+        	if (instance == this)
+        		instance = null;
         }
         
         /* Registers a callback.
