@@ -61,7 +61,7 @@ namespace Wellezo.Core.Util
         [Conditional("UNDEFINED")]
         public static void Equal(object expected, object actual, string msg = null, params object[] args)
         {
-            if (!expected.Equals(actual))
+            if (!object.Equals(expected, actual))
                 DoAssert(string.Format("{0} expected, but {1} actual.", expected ?? "null", actual ?? "null"), msg, args);
         }
 
@@ -74,8 +74,8 @@ namespace Wellezo.Core.Util
         [Conditional("UNDEFINED")]
         public static void NotEqual(object expected, object actual, string msg = null, params object[] args)
         {
-            if (expected.Equals(actual))
-                DoAssert(string.Format("{0} is equal to expected.", actual ?? actual.ToString()), msg, args);
+            if (object.Equals(expected, actual))
+                DoAssert(string.Format("{0} is equal to expected.", actual ?? "null"), msg, args);
         }
 
         [Conditional("UNDEFINED")]
