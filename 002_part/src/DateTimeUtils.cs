@@ -13,10 +13,10 @@ public static class DateTimeUtils {
 		AssemblyName assemblyName = assembly.GetName ();
 		Version version = assemblyName.Version;
 		// Build is days since 1 January 2000 and Revision is seconds since midnight halved, so
-		// Build 1, Revision 100 gives 2 January 2000 00:03:20.
+		// Build 1, Revision 100 gives 2 January 2000 00:03:20, in the build machine's local time.
 		DateTime buildDateAndTime = new DateTime(2000, 1, 1).Add(new TimeSpan(TimeSpan.TicksPerDay * version.Build + // days since 1 January 2000
 		                                                                      TimeSpan.TicksPerSecond * 2 * version.Revision)); // seconds since midnight, (multiply by 2 to get original)
-		TimeSpan ts = buildDateAndTime - GetDateTime1970();
+		TimeSpan ts = buildDateAndTime.ToUniversalTime() - GetDateTime1970();
 		return (int)ts.TotalSeconds;
 	}
 
@@ -27,8 +27,12 @@ public static class DateTimeUtils {
 			string[] parts = Regex.Split (dateTime, @"\s+");
 			int year = Int32.Parse (parts [2]);
 			string months = "janfebmaraprmayjunjulaugsepoctnovdec";
-			// Each month name takes three characters, so "mar" is at index 6, giving month 3.
-			int month = months.IndexOf (parts [0].ToLower ()) / 3 + 1;
+			// Each month name takes three characters, so "mar" is at index 6, giving month 3. Text
+			// that is not one of those names returns -1.
+			int monthIndex = months.IndexOf (parts [0].ToLower ());
+			if (parts [0].Length != 3 || monthIndex % 3 != 0)
+				return -1;
+			int month = monthIndex / 3 + 1;
 			int day = Int32.Parse (parts [1]);
 
 			string[] timeParts = parts [3].Split (':');
