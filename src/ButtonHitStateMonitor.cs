@@ -8,14 +8,10 @@ public class ButtonHitStateMonitor : MonoBehaviour
 
 	private DummyTextButton buttonToMonitor;
 
-	public ButtonHitStateMonitor()
-	{
-	}
-
 	private void Start()
 	{
 		// Looked up once; without this component the visuals never change.
-		this.buttonToMonitor = base.GetComponent<DummyTextButton>();
+		this.buttonToMonitor = GetComponent<DummyTextButton>();
 	}
 
 	/// <summary>

@@ -3,10 +3,6 @@ using UnityEngine;
 [AddComponentMenu("BA/CameraSequencer/Behaviours/DefaultPosition")]
 public class DefaultPosition : BaseBehaviour
 {
-    public DefaultPosition()
-    {
-    }
-
     public override void OnActivate()
     {
     }

@@ -3,10 +3,6 @@ using UnityEngine;
 [AddComponentMenu("BA/CameraSequencer/Behaviours/DefaultRotation")]
 public class DefaultRotation : BaseBehaviour
 {
-    public DefaultRotation()
-    {
-    }
-
     public override void OnActivate()
     {
     }
