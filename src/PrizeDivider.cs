@@ -20,15 +20,15 @@ public class PrizeDivider : UnityEngine.MonoBehaviour
 
 	private void UpdateSize()
 	{
-		float num = Width / 2f;
-		DividerLeft.SetSize(num, DividerLeft.height);
+		float halfWidth = Width / 2f;
+		DividerLeft.SetSize(halfWidth, DividerLeft.height);
 		// Negative width mirrors this divider; it takes the left divider's height.
-		DividerRight.SetSize(0f - num, DividerLeft.height);
+		DividerRight.SetSize(0f - halfWidth, DividerLeft.height);
 	}
 
 	private void OnDrawGizmos()
 	{
-		if (!(_prevWidth == Width))
+		if (_prevWidth != Width)
 		{
 			_prevWidth = Width;
 			UpdateSize();
