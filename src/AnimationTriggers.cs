@@ -16,7 +16,7 @@ public class AnimationTriggers : MonoBehaviour
     public void PlaySound(string soundEvent)
     {
         // Null target object for the sound event.
-        Singleton<AudioManager>.Instance.PlaySound(soundEvent, (GameObject)null);
+        Singleton<AudioManager>.Instance.PlaySound(soundEvent, null);
     }
 
     public void PlayAnimation(int objectID)

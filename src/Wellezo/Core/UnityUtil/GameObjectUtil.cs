@@ -13,10 +13,9 @@ namespace Wellezo.Core.UnityUtil
         public static void RecurseGameObjects(GameObject gameObject, Action<GameObject> action)
         {
             action(gameObject);
-            foreach (var child in gameObject.transform)
+            foreach (Transform child in gameObject.transform)
             {
-                var transform = child as Transform;
-                RecurseGameObjects(transform.gameObject, action);
+                RecurseGameObjects(child.gameObject, action);
             }
         }
 
