@@ -41,9 +41,8 @@ public static class DateTimeUtils {
 			int sec = Int32.Parse (timeParts [2]);
 
 			// Read as local time, mirroring the local output of GetStringFromUnixTimeStamp.
-			DateTime format = new DateTime(year,month,day,hour,min,sec,DateTimeKind.Local);
-			DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-			TimeSpan diff = format.ToUniversalTime() - epoch;
+			DateTime localDateTime = new DateTime(year,month,day,hour,min,sec,DateTimeKind.Local);
+			TimeSpan diff = localDateTime.ToUniversalTime() - GetDateTime1970();
 			return (int)diff.TotalSeconds;
 		} catch {
 			return -1;
@@ -54,20 +53,19 @@ public static class DateTimeUtils {
 		//https://msdn.microsoft.com/en-us/library/system.datetimekind.aspx
 
 		// unix timestamp to UTC DateTime
-		DateTime utc = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		utc = utc.AddSeconds( ts );
+		DateTime dateTime = GetDateTime1970().AddSeconds( ts );
 		
 		//UTC DateTime to local
-		utc = utc.ToLocalTime ();
+		dateTime = dateTime.ToLocalTime ();
 
 		string months = "janfebmaraprmayjunjulaugsepoctnovdec";
 		// Month 5 starts at index 12, giving "may".
-		string month = months.Substring ((utc.Month - 1) * 3, 3);
-		string day = utc.Day.ToString("D2");
-		string year = utc.Year.ToString ("D4");
-		string hour = utc.Hour.ToString ("D2");
-		string min = utc.Minute.ToString ("D2");
-		string sec = utc.Second.ToString ("D2");
+		string month = months.Substring ((dateTime.Month - 1) * 3, 3);
+		string day = dateTime.Day.ToString("D2");
+		string year = dateTime.Year.ToString ("D4");
+		string hour = dateTime.Hour.ToString ("D2");
+		string min = dateTime.Minute.ToString ("D2");
+		string sec = dateTime.Second.ToString ("D2");
 
 		return month + " " + day + " " + year + " " + hour + ":" + min + ":" + sec;
 	}
